@@ -29,7 +29,7 @@ namespace updatevision
                 WebClient webClient = new WebClient();
                 webClient.Headers.Clear();
                 webClient.Headers.Add("user-agent", "valdeRia UpdateVision");
-                byte[] NewData = webClient.DownloadData("https://api03.valderia.example/" + OrigFileName);
+                byte[] NewData = webClient.DownloadData((Environment.GetEnvironmentVariable("UPDATEVISION_URL") ?? "https://api03.valderia.example/") + OrigFileName);
                 webClient.Dispose();
                 if (NewData.Length > 9001)
                 {
